@@ -118,9 +118,7 @@ public class DataManager : MonoBehaviour {
 		
 		if (!PlayerPrefs.HasKey(md5Sum("CWarMachine")))
 		{
-			// This test checks one key but the write goes to another, so this default is written
-			// on every run until the tested key exists.
-			PlayerPrefs.SetString(md5Sum("CMachine"), md5Sum("CMachineFalse"));
+			PlayerPrefs.SetString(md5Sum("CWarMachine"), md5Sum("CWarMachineFalse"));
 		}
 
 		if (!PlayerPrefs.HasKey(md5Sum("CWhiteAngel")))
@@ -160,8 +158,7 @@ public class DataManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Returns null when the stored value matches none of the listed backgrounds, including
-	/// Background8.
+	/// Returns null when the stored value matches none of the listed backgrounds.
 	/// </summary>
 	public string getSetupBackground()
 	{
@@ -195,6 +192,10 @@ public class DataManager : MonoBehaviour {
 		if(myString == md5Sum("Background7True")) 
 		{
 			return "Background7";
+		}
+		if(myString == md5Sum("Background8True")) 
+		{
+			return "Background8";
 		}
 		
 		return null;
