@@ -158,7 +158,7 @@ public class Fruit : MonoBehaviour
 
     void Splating(Quaternion rotation)
     {
-        Transform splat = (Transform)Instantiate(Splat[Random.Range(0, Splat.Length - 1)], transform.position, rotation);
+        Transform splat = (Transform)Instantiate(Splat[Random.Range(0, Splat.Length)], transform.position, rotation);
         splat.GetChild(0).transform.GetComponent<SpriteRenderer>().color = SplatColor;
         // The int overload of Random.Range excludes the max, so this gives -1 or 0. 0 becomes 1,
         // so the splat is mirrored horizontally about half the time.

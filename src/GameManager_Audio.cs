@@ -7,7 +7,7 @@ using UnityEngine;
 public class GameManager_Audio : MonoBehaviour
 {
     public AudioClip[] clips;
-    private AudioSource[] channels;
+    public AudioSource[] channels;
 
     void Awake()
     {

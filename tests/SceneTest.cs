@@ -17,6 +17,23 @@ public abstract class SceneTest : IDisposable
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
     }
 
+    // What the scripts and stand-ins log while the action runs.
+    protected static string Capture(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return log.ToString();
+    }
+
     public void Dispose()
     {
         Host.Clear();
