@@ -150,7 +150,7 @@ public class FacebookManager : MonoBehaviour
             new System.Uri(AppLinkURL),
             "Fruit Games: Fruit Ranger",
             "https://store.example/apps/details?id=com.example.fruitgame",
-            "I have shooted  " + score + " fruits in" + gameMode + " mode, i bet you can pass me",
+            "I have shooted  " + score + " fruits in " + gameMode + " mode, i bet you can pass me",
             new System.Uri("https://images.example/share.jpg"),
             string.Empty,
             ShareCallbackGameOver);

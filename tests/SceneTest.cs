@@ -17,11 +17,20 @@ public abstract class SceneTest : IDisposable
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
     }
 
-    // What the scripts and stand-ins log while the action runs.
+    private class TimedLog : StringWriter
+    {
+        public override void WriteLine(string value)
+        {
+            base.WriteLine(value + " @" + Time.timeScale);
+        }
+    }
+
+    // What the scripts and stand-ins log while the action runs, each line followed by the
+    // timeScale when it was logged.
     protected static string Capture(Action action)
     {
         TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
+        StringWriter log = new TimedLog();
         Console.SetOut(log);
         try
         {
