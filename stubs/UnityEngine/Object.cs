@@ -196,7 +196,6 @@ namespace UnityEngine
         }
 
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public int childCount { get { return children.Count; } }
 
         public Transform GetChild(int index)
         {
