@@ -405,7 +405,7 @@ public class DataManager : MonoBehaviour {
         byte[] bytes = ue.GetBytes(strToEncrypt);
 
         // hash bytes
-        MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
+        using MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
         byte[] hashBytes = md5.ComputeHash(bytes);
 
         // Convert the hash bytes to a string (base 16)

@@ -33,7 +33,7 @@ public class FacebookManager : MonoBehaviour
     public bool IsLoggedIn { get; set; }
     public string ProfilName { get; set; }
     public string ProfilEmail { get; set; }
-    public string AppLinkURL { get; set; }
+    public string AppLinkURL { get; set; } = "https://store.example/apps/details?id=com.example.fruitgame";
 
     void OnEnable()
     {
@@ -42,7 +42,8 @@ public class FacebookManager : MonoBehaviour
     
     void Awake()
     {
-        // Kept across scene loads, but dreamcoin is looked up only here, once.
+        // Kept across scene loads; DisplayUsername looks dreamcoin and gameManagerMaster up again
+        // when a load has destroyed them.
         DontDestroyOnLoad(gameObject);
         dreamcoin = GameObject.Find("MainMenu").GetComponent<Dreamcoin>();
         _instance = this;
@@ -113,6 +114,10 @@ public class FacebookManager : MonoBehaviour
             // into "".
             ProfilName = "" + result.ResultDictionary["name"];
             ProfilEmail = "" + result.ResultDictionary["email"];
+            if (dreamcoin == null)
+                dreamcoin = GameObject.Find("MainMenu").GetComponent<Dreamcoin>();
+            if (gameManagerMaster == null)
+                SetInitialReferences();
             dreamcoin.setNameAndEmail(ProfilName, ProfilEmail);
             if (gameManagerMaster.isDreamcoinOn)
             {
@@ -129,8 +134,8 @@ public class FacebookManager : MonoBehaviour
     //else set it to store's url
     private void DealWithAppLink(IAppLinkResult result)
     {
-        // ShareGameOver and Invite build a Uri from AppLinkURL, so this callback must have run
-        // before either is called.
+        // ShareGameOver and Invite build a Uri from AppLinkURL, which holds the store's url until
+        // this callback has run.
         if (!string.IsNullOrEmpty(result.Url))
         {
             AppLinkURL = result.Url;

@@ -36,6 +36,11 @@ public class Fruit : MonoBehaviour
         // Per-frame spin in degrees, between -10 and 10.
         rotateSpeed = Random.Range(-10f, 10f);
     }
+
+    void OnDisable()
+    {
+        gameManagerMaster.GameOverEvent -= DestroyGameObject;
+    }
     
     void Start ()
     {
@@ -84,8 +89,9 @@ public class Fruit : MonoBehaviour
         if (transform.position.y <= FruitRanger.Boundary.Bottom)
         {
             // A missed fruit costs a life only in Classic mode and only while play is running. A
-            // fallen bomb costs nothing.
-            if (isFruit && DataManager.Instance.getGameMode() == (int)FruitRanger.GameMode.Classic && gameManagerMaster.isPlay)
+            // fallen bomb costs nothing. The flag keeps it to one life, as FixedUpdate can run again
+            // before Destroy acts.
+            if (!destroyed && isFruit && DataManager.Instance.getGameMode() == (int)FruitRanger.GameMode.Classic && gameManagerMaster.isPlay)
             {
                 gameManagerMaster.CallReduceLifeEvent();
             }

@@ -41,6 +41,34 @@ public class FacebookTests : SceneTest
         Assert.Contains("FB is not logged in", Capture(FacebookManager.Instance.InitFB));
         Assert.False(FacebookManager.Instance.IsLoggedIn);
         Assert.Null(FacebookManager.Instance.ProfilName);
+
+        string log = Capture(() =>
+        {
+            FacebookManager.Instance.ShareGameOver("Classic", 0);
+            FacebookManager.Instance.Invite();
+        });
+        Assert.Contains("Error on share!", log);
+        Assert.Contains("Error on invite!", log);
+    }
+
+    [Fact]
+    public void AfterASceneLoadTheProfileReachesTheNewScene()
+    {
+        FB.SetSavedSession("Ann", "ann@example.com");
+        new FruitScene(false);
+        FacebookManager facebook = FacebookManager.Instance;
+        facebook.InitFB();
+        // A scene load destroys every object but the one kept with DontDestroyOnLoad.
+        foreach (GameObject gameObject in Host.Objects)
+        {
+            if (gameObject != facebook.gameObject)
+                Object.Destroy(gameObject);
+        }
+        Host.Step(Host.FrameTime);
+        FruitScene scene = new FruitScene(false);
+        scene.gameManagerMaster.isDreamcoinOn = true;
+
+        Assert.Contains("Dreamcoin: open for Ann ann@example.com", Capture(facebook.GetProfile));
     }
 
     [Fact]
