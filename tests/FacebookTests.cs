@@ -2,7 +2,7 @@ using Facebook.Unity;
 using UnityEngine;
 using Xunit;
 
-// Jobs 10 and 11: FacebookManager on the Facebook SDK stand-in, RewardVideo on AndroidJavaObject.
+// FacebookManager on the Facebook SDK stand-in, RewardVideo on AndroidJavaObject.
 public class FacebookTests : SceneTest
 {
     [Fact]

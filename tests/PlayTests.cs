@@ -4,7 +4,8 @@ using FruitRanger;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2 to 7 and 9 on the example's scene, played through the host's side.
+// Throwing, aiming, hits, misses, game over, clean-up, sounds and the background on the example's
+// scene, played through the host's side.
 public class PlayTests : SceneTest
 {
     private FruitScene scene;

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 8 on the example's shop items, clicked as the host would.
+// The example's shop items, clicked as the host would.
 public class ShopTests : SceneTest
 {
     private static readonly Color White = new Color(1, 1, 1, 1);
