@@ -3,7 +3,7 @@ using UnityEngine;
 public class Splats : MonoBehaviour {
 
     Animator anim;
-    private FruitRanger.GameManager_Master gameManagerMater;
+    private FruitRanger.GameManager_Master gameManagerMaster;
     private GameManager_Audio AudioManager;
 
     void OnEnable()
@@ -26,7 +26,7 @@ public class Splats : MonoBehaviour {
         _audio.audioIndex = (int)AudioList.Fruit_Squish;
         _audio.loop = false;
         //play fruit_squish_1 if score is even, fruit_squish_2 if score is odd
-        if (gameManagerMater.CallGetGameScoreEvent() % 2 == 0)
+        if (gameManagerMaster.CallGetGameScoreEvent() % 2 == 0)
         {
             _audio.name = AudioName.Fruit_Squish_1;
         }
@@ -42,7 +42,7 @@ public class Splats : MonoBehaviour {
     {
         // The Animator sits on the first child, not on this object.
         anim = transform.GetChild(0).GetComponent<Animator>();
-        gameManagerMater = GameObject.Find("GameManager").GetComponent<FruitRanger.GameManager_Master>();
+        gameManagerMaster = GameObject.Find("GameManager").GetComponent<FruitRanger.GameManager_Master>();
         AudioManager = GameObject.Find("AudioManager").GetComponent<GameManager_Audio>();
     }
 }
