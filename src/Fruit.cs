@@ -109,8 +109,7 @@ public class Fruit : MonoBehaviour
                 if(Effect == Effects.Normal)
                 {
                     Splating(other.transform.rotation);
-                    Quaternion quaternion = other.transform.rotation;
-                    Particle(quaternion);
+                    Particle(other.transform.rotation);
                     gameManagerMaster.CallIncreaseScoreEvent();
                 }
                 else if (Effect == Effects.Freeze)
@@ -158,8 +157,7 @@ public class Fruit : MonoBehaviour
 
     void Particle(Quaternion rotation)
     {
-        GameObject parts;
-        parts = Instantiate(particle, transform.position, rotation) as GameObject;
+        Instantiate(particle, transform.position, rotation);
     }
 
     void Splating(Quaternion rotation)
@@ -175,8 +173,7 @@ public class Fruit : MonoBehaviour
     
    void Explosing()
     {
-        GameObject part;
-        part = Instantiate(particle, transform.position, Quaternion.identity) as GameObject;
+        Instantiate(particle, transform.position, Quaternion.identity);
     }
 
     void FreezeEffect()
