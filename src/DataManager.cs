@@ -24,7 +24,7 @@ public class DataManager : MonoBehaviour {
 	{
 		if (!PlayerPrefs.HasKey("GameMode"))
 		{
-			PlayerPrefs.SetInt("GameMode",0);
+			PlayerPrefs.SetInt("GameMode",(int)FruitRanger.GameMode.Classic);
 		}
 
 		if (!PlayerPrefs.HasKey("Music"))
@@ -162,38 +162,38 @@ public class DataManager : MonoBehaviour {
 	/// </summary>
 	public string getSetupBackground()
 	{
-		string myString = PlayerPrefs.GetString(md5Sum("Background"));
+		string equippedValue = PlayerPrefs.GetString(md5Sum("Background"));
 		
-		if(myString == md5Sum("Background1True")) 
+		if(equippedValue == md5Sum("Background1True")) 
 		{
 			return "Background1";
 		}
-		if(myString == md5Sum("Background2True")) 
+		if(equippedValue == md5Sum("Background2True")) 
 		{
 			return "Background2";
 		}
-		if(myString == md5Sum("Background3True")) 
+		if(equippedValue == md5Sum("Background3True")) 
 		{
 			return "Background3";
 		}
-		if(myString == md5Sum("Background4True")) 
+		if(equippedValue == md5Sum("Background4True")) 
 		{
 			return "Background4";
 		}
 		
-		if(myString == md5Sum("Background5True")) 
+		if(equippedValue == md5Sum("Background5True")) 
 		{
 			return "Background5";
 		}		
-		if(myString == md5Sum("Background6True")) 
+		if(equippedValue == md5Sum("Background6True")) 
 		{
 			return "Background6";
 		}
-		if(myString == md5Sum("Background7True")) 
+		if(equippedValue == md5Sum("Background7True")) 
 		{
 			return "Background7";
 		}
-		if(myString == md5Sum("Background8True")) 
+		if(equippedValue == md5Sum("Background8True")) 
 		{
 			return "Background8";
 		}
@@ -206,54 +206,54 @@ public class DataManager : MonoBehaviour {
 	/// </summary>
 	public string getSetupCrossbow()
 	{
-		string myString = PlayerPrefs.GetString(md5Sum("Crossbow"));
+		string equippedValue = PlayerPrefs.GetString(md5Sum("Crossbow"));
 		
-		if(myString == md5Sum("CDefaultTrue")) 
+		if(equippedValue == md5Sum("CDefaultTrue")) 
 		{
 			return "CDefault";
 		}
 
-		if(myString == md5Sum("CDarkKnightTrue")) 
+		if(equippedValue == md5Sum("CDarkKnightTrue")) 
 		{
 			return "CDarkKnight";
 		}
 
-		if(myString == md5Sum("CWarMachineTrue")) 
+		if(equippedValue == md5Sum("CWarMachineTrue")) 
 		{
 			return "CWarMachine";
 		}
 
-		if(myString == md5Sum("CWhiteAngelTrue")) 
+		if(equippedValue == md5Sum("CWhiteAngelTrue")) 
 		{
 			return "CWhiteAngel";
 		}
 
-		if(myString == md5Sum("CDarkAngelTrue")) 
+		if(equippedValue == md5Sum("CDarkAngelTrue")) 
 		{
 			return "CDarkAngel";
 		}
 
-		if(myString == md5Sum("CScorpionKingTrue")) 
+		if(equippedValue == md5Sum("CScorpionKingTrue")) 
 		{
 			return "CScorpionKing";
 		}
 
-		if(myString == md5Sum("CElectricRatTrue")) 
+		if(equippedValue == md5Sum("CElectricRatTrue")) 
 		{
 			return "CElectricRat";
 		}
 
-		if(myString == md5Sum("CFrozenBowTrue")) 
+		if(equippedValue == md5Sum("CFrozenBowTrue")) 
 		{
 			return "CFrozenBow";
 		}
 
-		if(myString == md5Sum("CTreeOfBowTrue")) 
+		if(equippedValue == md5Sum("CTreeOfBowTrue")) 
 		{
 			return "CTreeOfBow";
 		}
 
-		if(myString == md5Sum("CGreenBowTrue")) 
+		if(equippedValue == md5Sum("CGreenBowTrue")) 
 		{
 			return "CGreenBow";
 		}
@@ -263,11 +263,11 @@ public class DataManager : MonoBehaviour {
 	
 	public void setGameToEndless()
 	{
-		PlayerPrefs.SetInt("GameMode",0);
+		PlayerPrefs.SetInt("GameMode",(int)FruitRanger.GameMode.Classic);
 	}
 	public void setGameToTimeChallenge()
 	{
-		PlayerPrefs.SetInt("GameMode",1);
+		PlayerPrefs.SetInt("GameMode",(int)FruitRanger.GameMode.Arcade);
 	}
 
 	public int getGameMode()
@@ -280,9 +280,9 @@ public class DataManager : MonoBehaviour {
 	/// </summary>
 	public void SetFruitSliced(int sliced)
 	{
-		int getAlreadySliced = PlayerPrefs.GetInt("FruitSliced");
+		int alreadySliced = PlayerPrefs.GetInt("FruitSliced");
 
-		sliced += getAlreadySliced;
+		sliced += alreadySliced;
 
 		PlayerPrefs.SetInt("FruitSliced", sliced);
 	}
