@@ -166,7 +166,7 @@ public class Fruit : MonoBehaviour
         splat.GetChild(0).transform.GetComponent<SpriteRenderer>().color = SplatColor;
         // The int overload of Random.Range excludes the max, so this gives -1 or 0. 0 becomes 1,
         // so the splat is mirrored horizontally about half the time.
-        int xval = Mathf.RoundToInt(Random.Range(-1, 1));
+        int xval = Random.Range(-1, 1);
         if (xval == 0) xval = 1;
         splat.transform.localScale = new Vector3(xval * SplatSize, SplatSize, 1);
     }

@@ -191,7 +191,7 @@ public class ThrowerController : MonoBehaviour {
 
         GameObject obj;
         //if time to spawn is true and the randomize number is equal to 1
-        if (timeToSpawnBomb && Mathf.Round(Random.Range(0, 2)) == 1)
+        if (timeToSpawnBomb && Random.Range(0, 2) == 1)
         {
             //spawn the bomb
             obj = Instantiate(bomb, throwers[randomThrower].position, throwers[randomThrower].rotation) as GameObject;
@@ -210,7 +210,7 @@ public class ThrowerController : MonoBehaviour {
             // Double-score fruits appear only in Classic, and freeze fruits only in Arcade.
             if (DataManager.Instance.getGameMode() == (int)FruitRanger.GameMode.Classic)
             {
-                if (timeToSpawnGold && Mathf.Round(Random.Range(0, 2)) == 1)
+                if (timeToSpawnGold && Random.Range(0, 2) == 1)
                 {
                     Debug.Log("timetospawngold");
                     obj.GetComponent<Fruit>().Effect = Fruit.Effects.DoubleScore;
