@@ -13,6 +13,7 @@ public class FacebookManager : MonoBehaviour
     private static FacebookManager _instance;
     private FruitRanger.GameManager_Master gameManagerMaster;
     private Dreamcoin dreamcoin;
+    private const string StoreURL = "https://store.example/apps/details?id=com.example.fruitgame";
 
     public static FacebookManager Instance
     {
@@ -33,7 +34,7 @@ public class FacebookManager : MonoBehaviour
     public bool IsLoggedIn { get; set; }
     public string ProfilName { get; set; }
     public string ProfilEmail { get; set; }
-    public string AppLinkURL { get; set; } = "https://store.example/apps/details?id=com.example.fruitgame";
+    public string AppLinkURL { get; set; } = StoreURL;
 
     void OnEnable()
     {
@@ -142,7 +143,7 @@ public class FacebookManager : MonoBehaviour
         }
         else
         {
-            AppLinkURL = "https://store.example/apps/details?id=com.example.fruitgame";
+            AppLinkURL = StoreURL;
         }
         Debug.Log(AppLinkURL);
     }
@@ -154,7 +155,7 @@ public class FacebookManager : MonoBehaviour
             string.Empty,
             new System.Uri(AppLinkURL),
             "Fruit Games: Fruit Ranger",
-            "https://store.example/apps/details?id=com.example.fruitgame",
+            StoreURL,
             "I have shooted  " + score + " fruits in " + gameMode + " mode, i bet you can pass me",
             new System.Uri("https://images.example/share.jpg"),
             string.Empty,
